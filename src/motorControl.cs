@@ -581,7 +581,7 @@ public class motorControl : MonoBehaviour {
 		}
 		else if (dir < 0 )
 		{
-			jumpHelper.rigidbody.velocity = new Vector3( jumpHelper.rigidbody.velocity.x + 100, 600, jumpHelper.rigidbody.velocity.z);
+			jumpHelper.rigidbody.velocity = new Vector3( jumpHelper.rigidbody.velocity.x - 100, 600, jumpHelper.rigidbody.velocity.z);
 			
 		}
 		else 
