@@ -42,6 +42,19 @@ static class Run
 		Assert.True (done ());
 	}
 
+	public static void Finish ()
+	{
+		Until ("axis Vertical 1 1", () => Helper.levelIsFinished);
+	}
+
+	/// <summary>
+	/// Backward from the start into the bomb.
+	/// </summary>
+	public static void Crash ()
+	{
+		Until ("axis Vertical -1 1", () => Player.playerIsDead);
+	}
+
 	public static GameObject Find (string name)
 	{
 		return GameObject.Find (name);
