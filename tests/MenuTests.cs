@@ -112,6 +112,7 @@ public class MenuTests
 		Run.Play ("touch resetScore 2");
 		Assert.False (PlayerPrefs.HasKey ("highScorelevel1"));
 		Assert.Equal (1, PlayerPrefs.GetInt ("music"));
+		Assert.True (PlayerPrefs.HasKey ("sound"));
 		Assert.Equal (0, PlayerPrefs.GetInt ("sound"));
 		Assert.DoesNotContain ("optionPopup", Host.Shown ());
 		Run.Play ("click options", "wait 1", "touch optionPopup 2");

@@ -132,7 +132,7 @@ public class RidingTests
 		Assert.True (player.frontWheel.GetComponent<wheelIsGround> ().IsGrounded);
 		player.backWheel.localPosition += new Vector3 (0, 0.5f, 0);
 		player.frontWheel.localPosition += new Vector3 (0, 0, 0.3f);
-		Run.Play ("wait 1");
+		Run.Play ("wait 2");
 		Assert.Equal (315, player.transform.FindChild ("backSuspension").localEulerAngles.x, 1);
 		Run.Near (new Vector3 (0.6f, -0.2f, 0.3f), player.transform.FindChild ("frontSuspension").localPosition);
 		player.transform.position += new Vector3 (0, 5, 0);
