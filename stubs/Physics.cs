@@ -213,10 +213,11 @@ namespace UnityEngine
 		{
 			List<Collider> colliders = Host.All<Collider> ();
 			touching.RemoveWhere (p => !colliders.Contains (p.Item1) || !colliders.Contains (p.Item2));
+			List<Rigidbody> bodies = colliders.ConvertAll (c => attached (c.transform));
 			for (int i = 0; i < colliders.Count; i++) {
 				for (int j = i + 1; j < colliders.Count; j++) {
 					Collider a = colliders [i], b = colliders [j];
-					if (attached (a.transform) == attached (b.transform))
+					if (bodies [i] == bodies [j])
 						continue;
 					bool trigger = a.isTrigger || b.isTrigger, was = touching.Contains ((a, b)), now = overlap (a, b);
 					if (now && !was) {
