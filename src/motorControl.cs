@@ -54,6 +54,8 @@ public class motorControl : MonoBehaviour {
 	
 	private int and_MB_forwardFingerId = -1;
 	private int and_MB_backwardFingerId = -1;
+	private int and_MB_turnForwardFingerId = -1;
+	private int and_MB_turnBackwardFingerId = -1;
 	public GUITexture and_forwardButton;
 	public GUITexture and_backwardButton;
 	
@@ -850,7 +852,8 @@ public class motorControl : MonoBehaviour {
 						
 				}
 				else if( and_touch.phase == TouchPhase.Ended && and_forwardButton.HitTest(and_touch.position) ||
-					and_touch.phase == TouchPhase.Moved && and_touch.fingerId == and_MB_forwardFingerId  && !and_forwardButton.HitTest(and_touch.position) )
+					and_touch.phase == TouchPhase.Moved && and_touch.fingerId == and_MB_forwardFingerId  && !and_forwardButton.HitTest(and_touch.position) ||
+					and_touch.phase == TouchPhase.Canceled && and_touch.fingerId == and_MB_forwardFingerId )
 				{
 					// Release clears the thrust, ends any brake and restores the wheels' mass and
 					// free spin.
@@ -895,7 +898,8 @@ public class motorControl : MonoBehaviour {
 					}
 				}
 				else if( and_touch.phase == TouchPhase.Ended && and_backwardButton.HitTest(and_touch.position) ||
-					and_touch.phase == TouchPhase.Moved && and_touch.fingerId == and_MB_backwardFingerId  && !and_backwardButton.HitTest(and_touch.position) )
+					and_touch.phase == TouchPhase.Moved && and_touch.fingerId == and_MB_backwardFingerId  && !and_backwardButton.HitTest(and_touch.position) ||
+					and_touch.phase == TouchPhase.Canceled && and_touch.fingerId == and_MB_backwardFingerId )
 				{
 					and_MB_backwardFingerId = -1;
 					and_forwardBike = 0;
@@ -912,21 +916,29 @@ public class motorControl : MonoBehaviour {
 					and_turnBackwardButton.HitTest(and_touch.position) )
 				{
 					// The turn buttons set a fixed lean of ±1 while held and 0 when the touch ends
-					// on the button.
+					// on the button, slides off it or is cancelled.
+					and_MB_turnBackwardFingerId = and_touch.fingerId;
 					motorAngle = 1;	
 				}
-				else if( and_touch.phase == TouchPhase.Ended && and_turnBackwardButton.HitTest(and_touch.position) )
+				else if( and_touch.phase == TouchPhase.Ended && and_turnBackwardButton.HitTest(and_touch.position) ||
+					and_touch.phase == TouchPhase.Moved && and_touch.fingerId == and_MB_turnBackwardFingerId  && !and_turnBackwardButton.HitTest(and_touch.position) ||
+					and_touch.phase == TouchPhase.Canceled && and_touch.fingerId == and_MB_turnBackwardFingerId )
 				{
+					and_MB_turnBackwardFingerId = -1;
 					motorAngle = 0;
 				}
 				
 				if( and_touch.phase != TouchPhase.Ended && and_touch.phase != TouchPhase.Canceled &&
 					and_turnForwardButton.HitTest(and_touch.position) )
 				{
+					and_MB_turnForwardFingerId = and_touch.fingerId;
 					motorAngle = -1;
 				}
-				else if( and_touch.phase == TouchPhase.Ended && and_turnForwardButton.HitTest(and_touch.position) )
+				else if( and_touch.phase == TouchPhase.Ended && and_turnForwardButton.HitTest(and_touch.position) ||
+					and_touch.phase == TouchPhase.Moved && and_touch.fingerId == and_MB_turnForwardFingerId  && !and_turnForwardButton.HitTest(and_touch.position) ||
+					and_touch.phase == TouchPhase.Canceled && and_touch.fingerId == and_MB_turnForwardFingerId )
 				{
+					and_MB_turnForwardFingerId = -1;
 					motorAngle = 0;
 				}
 				

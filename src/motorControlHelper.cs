@@ -102,6 +102,8 @@ public class motorControlHelper : MonoBehaviour
 
 	public void showAd(){
 		if (adTime <= 0) {
+			// Held while the ad runs, so a second call before it ends starts no second one.
+			adTime = 60;
 			StartCoroutine(showAdHelper());
 		}
 	}

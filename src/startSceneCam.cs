@@ -61,18 +61,18 @@ public class startSceneCam : MonoBehaviour {
 			
 		}
 		
-		// GetInt gives 0 for a missing key, so a first run shows bike 0. Any other value leaves
-		// motorIndex at 0 and calls no showMotor.
+		// GetInt gives 0 for a missing key, so a first run shows bike 0; any other value shows
+		// the stored bike.
 		if(PlayerPrefs.GetInt("motor")==0)
 		{
 			showMotor(0);
 			motorIndex=0;
 
 		}
-		else if(PlayerPrefs.GetInt("motor")==1)
+		else
 		{
-			showMotor(1);
-			motorIndex=1;
+			showMotor(PlayerPrefs.GetInt("motor"));
+			motorIndex=PlayerPrefs.GetInt("motor");
 		}
 		
 		

@@ -1,7 +1,11 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class swingingObjectPenetrationFix : MonoBehaviour {
-	float startMass;
+	// Shared by every swinging object and kept per wheel, so a wheel touching two of them at once
+	// gets back the mass it had before the first contact when it leaves the last.
+	static Dictionary<Rigidbody,float> startMass=new Dictionary<Rigidbody,float>();
+	static Dictionary<Rigidbody,int> contacts=new Dictionary<Rigidbody,int>();
 	// Use this for initialization
 	void Start () {
 	
@@ -12,12 +16,19 @@ public class swingingObjectPenetrationFix : MonoBehaviour {
 	
 	}
 	/// <summary>
-	/// The wheel's mass is read on entry, held at 10 while in contact, and restored on exit.
+	/// The wheel's mass is read on its first entry, held at 10 while in contact, and restored on its
+	/// last exit.
 	/// </summary>
 	void OnCollisionEnter(Collision col)
 	{
 		if(col.transform.tag=="wheel")
-		startMass=col.transform.rigidbody.mass;
+		{
+		int count;
+		contacts.TryGetValue(col.transform.rigidbody,out count);
+		if(count==0)
+		startMass[col.transform.rigidbody]=col.transform.rigidbody.mass;
+		contacts[col.transform.rigidbody]=count+1;
+		}
 	}
 	void OnCollisionStay(Collision col)
 	{
@@ -27,7 +38,7 @@ public class swingingObjectPenetrationFix : MonoBehaviour {
 	
 	void OnCollisionExit(Collision col)
 	{
-		if(col.transform.tag=="wheel")
-		col.transform.rigidbody.mass=startMass;
+		if(col.transform.tag=="wheel"&&--contacts[col.transform.rigidbody]==0)
+		col.transform.rigidbody.mass=startMass[col.transform.rigidbody];
 	}
 }

@@ -135,6 +135,8 @@ public class LevelTests
 	public void ElevatorHammerPlatformAndSwingingObjectMove ()
 	{
 		Run.Level ();
+		// A second swinging object overlapping the first, so each wheel touches both at once.
+		Object.Instantiate (Run.Find ("swinging"), new Vector3 (32.5f, 0.4f, 0), Quaternion.identity);
 		Transform lift = Run.Find ("elevator").transform, hammer = Run.Find ("sideHummer").transform, platform = Run.Find ("motorPlatform").transform;
 		Rigidbody wheel = Run.Player.backWheel.rigidbody;
 		float highest = 0, nearest = 3, heaviest = 0, start = platform.rotation.eulerAngles.y;

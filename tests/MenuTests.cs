@@ -26,6 +26,15 @@ public class MenuTests
 		Assert.Equal (0, AudioListener.volume);
 		Assert.NotNull (Run.Find ("bike2"));
 		Assert.Null (Run.Find ("bike1"));
+
+		Game.Start (false);
+		Menu.motors = new[] { Menu.motors [0], Menu.motors [1], new GameObject ("bike3").transform };
+		PlayerPrefs.SetInt ("motor", 2);
+		Run.Play ("wait 1");
+		Assert.NotNull (Run.Find ("bike3"));
+		Assert.Null (Run.Find ("bike1"));
+		Assert.Null (Run.Find ("bike2"));
+		Assert.Equal (2, Run.Field<int> (Menu, "motorIndex"));
 	}
 
 	[Fact]

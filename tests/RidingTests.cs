@@ -105,6 +105,29 @@ public class RidingTests
 		Run.Play ("touch jumpButton 1");
 		Assert.Equal (600, player.jumpHelper.rigidbody.velocity.y);
 		Assert.Equal (1, Run.Find ("jumpButton").GetComponent<GUITexture> ().color.a);
+
+		// A finger that slides off a button, or whose touch is cancelled, lets go of it.
+		Vector2 away = new Vector2 (640, 400);
+		Release ("turnRightButton", away, TouchPhase.Moved);
+		Assert.Equal (0, Run.Field<float> (player, "motorAngle"));
+		Release ("turnLeftButton", Host.ScreenPoint (Run.Find ("turnLeftButton")), TouchPhase.Canceled);
+		Assert.Equal (0, Run.Field<float> (player, "motorAngle"));
+		Release ("forwardButton", Host.ScreenPoint (Run.Find ("forwardButton")), TouchPhase.Canceled);
+		Assert.Equal (0, Run.Field<float> (player, "and_forwardBike"));
+	}
+
+	/// <summary>
+	/// One finger pressing the button for two frames, then the last phase at the given point.
+	/// </summary>
+	static void Release (string button, Vector2 last, TouchPhase phase)
+	{
+		Vector2 on = Host.ScreenPoint (Run.Find (button));
+		foreach (Touch t in new[] { new Touch { position = on, phase = TouchPhase.Began }, new Touch { position = on, phase = TouchPhase.Stationary }, new Touch { position = last, phase = phase } }) {
+			Host.touches.Clear ();
+			Host.touches.Add (t);
+			Host.Frame ();
+		}
+		Host.touches.Clear ();
 	}
 
 	[Fact]
