@@ -71,8 +71,8 @@ public class startSceneCam : MonoBehaviour {
 		}
 		else
 		{
-			showMotor(PlayerPrefs.GetInt("motor"));
 			motorIndex=PlayerPrefs.GetInt("motor");
+			showMotor(motorIndex);
 		}
 		
 		

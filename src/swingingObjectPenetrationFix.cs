@@ -23,11 +23,12 @@ public class swingingObjectPenetrationFix : MonoBehaviour {
 	{
 		if(col.transform.tag=="wheel")
 		{
+		Rigidbody wheel=col.transform.rigidbody;
 		int count;
-		contacts.TryGetValue(col.transform.rigidbody,out count);
+		contacts.TryGetValue(wheel,out count);
 		if(count==0)
-		startMass[col.transform.rigidbody]=col.transform.rigidbody.mass;
-		contacts[col.transform.rigidbody]=count+1;
+		startMass[wheel]=wheel.mass;
+		contacts[wheel]=count+1;
 		}
 	}
 	void OnCollisionStay(Collision col)

@@ -222,12 +222,12 @@ namespace UnityEngine
 					bool trigger = a.isTrigger || b.isTrigger, was = touching.Contains ((a, b)), now = overlap (a, b);
 					if (now && !was) {
 						touching.Add ((a, b));
-						tell (a, b, trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger);
+						tell (a, bodies [i], b, bodies [j], trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger);
 					} else if (now && !trigger) {
-						tell (a, b, "OnCollisionStay", false);
+						tell (a, bodies [i], b, bodies [j], "OnCollisionStay", false);
 					} else if (!now && was) {
 						touching.Remove ((a, b));
-						tell (a, b, trigger ? "OnTriggerExit" : "OnCollisionExit", trigger);
+						tell (a, bodies [i], b, bodies [j], trigger ? "OnTriggerExit" : "OnCollisionExit", trigger);
 					}
 				}
 			}
@@ -236,14 +236,13 @@ namespace UnityEngine
 		/// <summary>
 		/// Each side hears of the other on its own object and, where it differs, on its Rigidbody's object.
 		/// </summary>
-		static void tell (Collider a, Collider b, string message, bool trigger)
+		static void tell (Collider a, Rigidbody aBody, Collider b, Rigidbody bBody, string message, bool trigger)
 		{
-			foreach (var side in new[] { (a, b), (b, a) }) {
-				object other = trigger ? (object)side.Item2 : new Collision { collider = side.Item2 };
+			foreach (var side in new[] { (a, aBody, b), (b, bBody, a) }) {
+				object other = trigger ? (object)side.Item3 : new Collision { collider = side.Item3 };
 				Host.Message (side.Item1.gameObject, message, other);
-				Rigidbody r = attached (side.Item1.transform);
-				if (r != null && r.gameObject != side.Item1.gameObject)
-					Host.Message (r.gameObject, message, other);
+				if (side.Item2 != null && side.Item2.gameObject != side.Item1.gameObject)
+					Host.Message (side.Item2.gameObject, message, other);
 			}
 		}
 	}
