@@ -21,9 +21,9 @@ public class backSusMoveFix : MonoBehaviour {
 		
 		float distance_=distanceBetweenTwoPoint(new Vector2(startPosBackWheel.z,startPosBackWheel.y),new Vector2(backwheel.localPosition.z,backwheel.localPosition.y));
 		
-		// The arctangent is in radians and 57.2957795 converts it to degrees. A move of 0.5 on
+		// The arctangent is in radians and Mathf.Rad2Deg converts it to degrees. A move of 0.5 on
 		// length 1 gives about 26.6°. The distance is unsigned, so the tilt always goes one way.
-		float angle_=57.2957795f*Mathf.Atan(distance_/hypotenuse);
+		float angle_=Mathf.Rad2Deg*Mathf.Atan(distance_/hypotenuse);
 		
 		transform.localEulerAngles=new Vector3(-angle_,transform.localEulerAngles.y,transform.localEulerAngles.z);
 	

@@ -267,7 +267,7 @@ namespace UnityEngine
 	{
 		public const float Infinity = float.PositiveInfinity;
 		internal const float Deg2Rad = (float)(System.Math.PI / 180);
-		internal const float Rad2Deg = (float)(180 / System.Math.PI);
+		public const float Rad2Deg = (float)(180 / System.Math.PI);
 
 		internal static float Clamp01 (float t)
 		{
