@@ -63,7 +63,7 @@ public class motorControl : MonoBehaviour {
 	private int and_backwardFingerId = -1;
 	private int and_turnForwardFingerId = -1;
 	private int and_turnBackwardFingerId = -1;
-	private int and_turnJumpFingerId = -1;
+	private int and_jumpFingerId = -1;
 	public GUITexture and_turnForwardButton;
 	public GUITexture and_turnBackwardButton;
 	public GUITexture and_pauseButton;
@@ -133,7 +133,7 @@ public class motorControl : MonoBehaviour {
 		// its z. Later checkpoints reuse that depth and the bike stays in the same plane.
 		if( motorControlHelperObj && motorControlHelperObj.GetComponent<motorControlHelper>().bikeStartZPos == float.PositiveInfinity )
 		{
-			(motorControlHelperObj.GetComponent<motorControlHelper>().bikeStartZPos) = transform.position.z;
+			motorControlHelperObj.GetComponent<motorControlHelper>().bikeStartZPos = transform.position.z;
 		}
 		
 		
@@ -449,8 +449,8 @@ public class motorControl : MonoBehaviour {
 		{
 			// Emission grows with squared speed: at speed 10 it is 0.5 × 100 = 50, at speed 2 it
 			// is 2.
-			smoke.maxEmission = 0.5f * transform.rigidbody.velocity.sqrMagnitude + 0;
-			smoke.minEmission = 0.5f * transform.rigidbody.velocity.sqrMagnitude + 0;
+			smoke.maxEmission = 0.5f * transform.rigidbody.velocity.sqrMagnitude;
+			smoke.minEmission = 0.5f * transform.rigidbody.velocity.sqrMagnitude;
 		}
 		else 
 		{
@@ -476,9 +476,7 @@ public class motorControl : MonoBehaviour {
 		
 		///// MOBILE TURN CONTROL /////
 		
-		float motor_turn = motorAngle;
-		
-		if( motor_turn > 0 )
+		if( motorAngle > 0 )
 		{
 			if( !GetComponent<HingeJoint>() && backWheel.GetComponent<wheelIsGround>().IsGrounded )
 			{
@@ -497,7 +495,7 @@ public class motorControl : MonoBehaviour {
 			
 			transform.rigidbody.AddTorque( new Vector3(0,0,1) * 1000000 * Time.deltaTime);
 		}
-		else if( motor_turn < 0 )
+		else if( motorAngle < 0 )
 		{
 			if( !GetComponent<HingeJoint>() && frontWheel.GetComponent<wheelIsGround>().IsGrounded )
 			{
@@ -556,8 +554,8 @@ public class motorControl : MonoBehaviour {
 		
 		if( backWheel.GetComponent<wheelIsGround>().IsGrounded )
 		{
-			smoke.maxEmission = 0.5f * transform.rigidbody.velocity.sqrMagnitude + 0;
-			smoke.minEmission = 0.5f * transform.rigidbody.velocity.sqrMagnitude + 0;
+			smoke.maxEmission = 0.5f * transform.rigidbody.velocity.sqrMagnitude;
+			smoke.minEmission = 0.5f * transform.rigidbody.velocity.sqrMagnitude;
 		}
 		else 
 		{
@@ -988,8 +986,8 @@ public class motorControl : MonoBehaviour {
 				{
 					and_forwardFingerId = and_touch.fingerId;
 					// Alpha eases toward 0.5 at a rate of 0.6 per second while held.
-					float alate = Mathf.Lerp(and_forwardButton.color.a, 0.5f, 6 * 0.1f * Time.deltaTime);
-					and_forwardButton.color = new Color(and_forwardButton.color.r, and_forwardButton.color.g, and_forwardButton.color.b, alate);
+					float alpha = Mathf.Lerp(and_forwardButton.color.a, 0.5f, 6 * 0.1f * Time.deltaTime);
+					and_forwardButton.color = new Color(and_forwardButton.color.r, and_forwardButton.color.g, and_forwardButton.color.b, alpha);
 				}
 				else if( and_touch.phase == TouchPhase.Ended && and_forwardButton.HitTest(and_touch.position) ||
 					and_touch.phase == TouchPhase.Moved && and_touch.fingerId == and_forwardFingerId  && !and_forwardButton.HitTest(and_touch.position) )
@@ -1004,8 +1002,8 @@ public class motorControl : MonoBehaviour {
 					and_backwardButton.HitTest(and_touch.position) )
 				{
 					and_backwardFingerId = and_touch.fingerId;
-					float alate = Mathf.Lerp(and_backwardButton.color.a, 0.5f, 6 * 0.1f * Time.deltaTime);
-					and_backwardButton.color = new Color(and_backwardButton.color.r, and_backwardButton.color.g, and_backwardButton.color.b, alate);	
+					float alpha = Mathf.Lerp(and_backwardButton.color.a, 0.5f, 6 * 0.1f * Time.deltaTime);
+					and_backwardButton.color = new Color(and_backwardButton.color.r, and_backwardButton.color.g, and_backwardButton.color.b, alpha);	
 				}
 				else if( and_touch.phase == TouchPhase.Ended && and_backwardButton.HitTest(and_touch.position) ||
 					and_touch.phase == TouchPhase.Moved && and_touch.fingerId == and_backwardFingerId  && !and_backwardButton.HitTest(and_touch.position) )
@@ -1020,8 +1018,8 @@ public class motorControl : MonoBehaviour {
 					and_turnBackwardButton.HitTest(and_touch.position) )
 				{
 					and_turnBackwardFingerId = and_touch.fingerId;
-					float alate = Mathf.Lerp(and_turnBackwardButton.color.a, 0.5f, 6 * 0.1f * Time.deltaTime);
-					and_turnBackwardButton.color = new Color(and_turnBackwardButton.color.r, and_turnBackwardButton.color.g, and_turnBackwardButton.color.b, alate);
+					float alpha = Mathf.Lerp(and_turnBackwardButton.color.a, 0.5f, 6 * 0.1f * Time.deltaTime);
+					and_turnBackwardButton.color = new Color(and_turnBackwardButton.color.r, and_turnBackwardButton.color.g, and_turnBackwardButton.color.b, alpha);
 				}
 				else if( and_touch.phase == TouchPhase.Ended && and_turnBackwardButton.HitTest(and_touch.position) ||
 					and_touch.phase == TouchPhase.Moved && and_touch.fingerId == and_turnBackwardFingerId  && !and_turnBackwardButton.HitTest(and_touch.position) )
@@ -1034,8 +1032,8 @@ public class motorControl : MonoBehaviour {
 					and_turnForwardButton.HitTest(and_touch.position) )
 				{
 					and_turnForwardFingerId = and_touch.fingerId;
-					float alate = Mathf.Lerp(and_turnForwardButton.color.a, 0.5f, 6 * 0.1f * Time.deltaTime);
-					and_turnForwardButton.color = new Color(and_turnForwardButton.color.r, and_turnForwardButton.color.g, and_turnForwardButton.color.b, alate);
+					float alpha = Mathf.Lerp(and_turnForwardButton.color.a, 0.5f, 6 * 0.1f * Time.deltaTime);
+					and_turnForwardButton.color = new Color(and_turnForwardButton.color.r, and_turnForwardButton.color.g, and_turnForwardButton.color.b, alpha);
 				}
 				else if( and_touch.phase == TouchPhase.Ended && and_turnForwardButton.HitTest(and_touch.position) ||
 					and_touch.phase == TouchPhase.Moved && and_touch.fingerId == and_turnForwardFingerId  && !and_turnForwardButton.HitTest(and_touch.position) )
@@ -1047,13 +1045,13 @@ public class motorControl : MonoBehaviour {
 				if( and_touch.phase == TouchPhase.Began &&
 					and_jumpButton.HitTest(and_touch.position) )
 				{
-					and_turnJumpFingerId = and_touch.fingerId;
+					and_jumpFingerId = and_touch.fingerId;
 					// The jump button flashes to full alpha on press and dims again when the touch
 					// is released or slides off.
 					and_jumpButton.color = new Color(and_jumpButton.color.r, and_jumpButton.color.g, and_jumpButton.color.b,1);
 				}
 				else if( and_touch.phase == TouchPhase.Ended && and_jumpButton.HitTest(and_touch.position) ||
-					and_touch.phase == TouchPhase.Moved && and_touch.fingerId == and_turnJumpFingerId  && !and_jumpButton.HitTest(and_touch.position) )
+					and_touch.phase == TouchPhase.Moved && and_touch.fingerId == and_jumpFingerId  && !and_jumpButton.HitTest(and_touch.position) )
 				{
 					and_jumpButton.color = new Color(and_jumpButton.color.r, and_jumpButton.color.g, and_jumpButton.color.b, 
 						mobileButtonStartAlpha);	
