@@ -152,7 +152,7 @@ public class motorControlHelper : MonoBehaviour
 			
 			Time.timeScale = 1;
 			// Keeps physics steps at 0.02 s per unit of time scale, i.e. 0.02 s at scale 1.
-			Time.fixedDeltaTime = Time.timeScale * .02f;;
+			Time.fixedDeltaTime = Time.timeScale * .02f;
 			
 			
 			Destroy (caller.GetComponent<motorControl> ().ragdollRoot.parent.gameObject);
@@ -224,9 +224,6 @@ public class motorControlHelper : MonoBehaviour
 
 	void DrawOutline (Rect pos, string text, GUIStyle style, Color outColor, Color inColor)
 	{
-		// GUIStyle is a class, so this copies the reference; the text colour change stays on the
-		// shared style.
-		var backup = style;
 		style.normal.textColor = outColor;
 
 		// Draws the text shifted one pixel left, right, up and down in the outline colour, then
@@ -244,17 +241,15 @@ public class motorControlHelper : MonoBehaviour
 
 		style.normal.textColor = inColor;
 		GUI.Label (pos, text, style);
-
-		style = backup;
 	}
 
 	/// <summary>
 	/// Adds the points, floors the score at zero, and floats a coloured label up the screen until
 	/// it nears the top.
 	/// </summary>
-	IEnumerator createScoreLabel (int text, bool isHighPoint)
+	IEnumerator createScoreLabel (int point, bool isHighPoint)
 	{
-		score += text;
+		score += point;
 		if (score < 0) { score = 0; }
 
 		GameObject go = new GameObject ("score");
@@ -262,7 +257,7 @@ public class motorControlHelper : MonoBehaviour
 		go.transform.position = new Vector3 (0, 0, -350);
 
 		GUIText scoreLabel = go.AddComponent<GUIText> ();
-		scoreLabel.text = text.ToString ();
+		scoreLabel.text = point.ToString ();
 		scoreLabel.font = _font;
 		scoreLabel.fontStyle = FontStyle.Bold;
 		scoreLabel.fontSize = guiStyle.fontSize;
@@ -276,9 +271,9 @@ public class motorControlHelper : MonoBehaviour
 		}
 
 		// Zero points keep the default label colour.
-		if (text < 0) {
+		if (point < 0) {
 			scoreLabel.color = Color.red;
-		} else if (text > 0) {
+		} else if (point > 0) {
 			scoreLabel.color = new Color(45f/256, 218f/256, 38f/256);
 		}
 
