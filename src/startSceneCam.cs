@@ -406,14 +406,14 @@ void selectWithMouse3d()
 		{
 		
 			// A missing key also reads as 0, so a stored score of 0 shows as "-".
-			int int_level=PlayerPrefs.GetInt("highScore"+levelNames[levelIndex]);
-			if(int_level==0)
+			int highScore=PlayerPrefs.GetInt("highScore"+levelNames[levelIndex]);
+			if(highScore==0)
 			scoreText.text="Score: -";
 			else
 			scoreText.text="Score: "+PlayerPrefs.GetInt("highScore"+levelNames[levelIndex]);
 			
-			float float_level=PlayerPrefs.GetFloat("time"+levelNames[levelIndex]);
-			if(float_level==0)
+			float bestTime=PlayerPrefs.GetFloat("time"+levelNames[levelIndex]);
+			if(bestTime==0)
 			timeText.text="Time: -";
 			else
 			timeText.text="Time: "+PlayerPrefs.GetFloat("time"+levelNames[levelIndex]).ToString("00.00");
