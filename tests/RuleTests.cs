@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules the jobs rest on, where a job's own test does not reach them.
+/// The rules the game rests on, where the other tests do not reach them.
 /// </summary>
 public class RuleTests
 {

@@ -5,7 +5,7 @@ using Xunit;
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
 /// <summary>
-/// Plays the example's scenes with its own input steps, as a new process each time.
+/// Plays the example's scenes with its own input steps, from a fresh start each time.
 /// </summary>
 static class Run
 {
