@@ -410,13 +410,13 @@ void selectWithMouse3d()
 			if(highScore==0)
 			scoreText.text="Score: -";
 			else
-			scoreText.text="Score: "+PlayerPrefs.GetInt("highScore"+levelNames[levelIndex]);
+			scoreText.text="Score: "+highScore;
 			
 			float bestTime=PlayerPrefs.GetFloat("time"+levelNames[levelIndex]);
 			if(bestTime==0)
 			timeText.text="Time: -";
 			else
-			timeText.text="Time: "+PlayerPrefs.GetFloat("time"+levelNames[levelIndex]).ToString("00.00");
+			timeText.text="Time: "+bestTime.ToString("00.00");
 		
 		
 		}
