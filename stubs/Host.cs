@@ -173,7 +173,7 @@ namespace UnityEngine
 		static void send (string name)
 		{
 			foreach (MonoBehaviour b in All<MonoBehaviour> ())
-				if (b.started && b.enabled && !b.gone && b.gameObject.activeInHierarchy)
+				if (b.started && b.enabled && b.gameObject.activeInHierarchy)
 					Call (b, name);
 		}
 
@@ -300,7 +300,7 @@ namespace UnityEngine
 				copy.transform.rotation = rotation;
 			}
 			if (copy.inScene)
-				foreach (Object o in new List<Object> (map.Values))
+				foreach (Object o in map.Values)
 					if (o is MonoBehaviour)
 						Call ((Component)o, "Awake");
 			return map [original];
